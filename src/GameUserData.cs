@@ -258,7 +258,7 @@ public static class GameUserData
 
     public static int getPlayerGold()
     {
-        return UnityEngine.PlayerPrefs.GetInt(PlayerPrefsPlayerGoldKey);
+        return (int)UnityEngine.PlayerPrefs.GetFloat(PlayerPrefsPlayerGoldKey);
     }
 
     public static string getPlayerGoldAsString()

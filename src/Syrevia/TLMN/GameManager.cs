@@ -95,6 +95,7 @@ namespace Syrevia.TLMN
                     // players[1] is then the facing seat. MoveBaiUpToPlayer gives it the same
                     // offset as seat 2.
                     players[i] = AllPlayers[i * 2];
+                    players[i].playerIndex = i;
                     AllPlayers[i * 2 + 1].gameObject.SetActive(false);
                 }
             }
@@ -104,6 +105,7 @@ namespace Syrevia.TLMN
                 for (int i = 0; i < 4; i++)
                 {
                     players[i] = AllPlayers[i];
+                    players[i].playerIndex = i;
                 }
             }
 
@@ -177,6 +179,35 @@ namespace Syrevia.TLMN
             initAdmob();
 
             googleAnalytics.LogScreen("Game Screen");
+        }
+
+        /// <summary>
+        /// Runs the current seat's timer while a hand is played and the game is not paused. When
+        /// the user's own time runs out, the buttons are hidden as a click would, and the lowest
+        /// card is led for them, or they pass when following.
+        /// </summary>
+        void Update()
+        {
+            if (_gameState != GameState.DANG_CHOI || SettingData.IsPause || curPlayerIndex < 0)
+            {
+                return;
+            }
+            _timeRemain -= Time.deltaTime;
+            players[curPlayerIndex].progressTimer.fillAmount = _timeRemain / timeWaiting;
+            if (_timeRemain <= 0 && curPlayerIndex == 0 && _btnDanhBai.activeSelf)
+            {
+                _btnDanhBai.SetActive(false);
+                _btnBoChon.SetActive(false);
+                _btnBoLuot.SetActive(false);
+                if (_cardThrowList.Count == 0)
+                {
+                    PlayerAutoDanhBai();
+                }
+                else
+                {
+                    PlayerAutoBoLuot();
+                }
+            }
         }
 
         /// <summary>
@@ -852,12 +883,14 @@ namespace Syrevia.TLMN
                 if (playerBiChatIndex == 0)
                 {
                     playerBiChat.UserCash -= cashChat * mul;
+                    SettingData.UserCash -= (float)(cashChat * mul);
                 }
                 ShowCashAffect(playerBiChatIndex, string.Empty, cashChat * -mul);
 
                 if (playerChatIndex == 0)
                 {
                     playerChat.UserCash += cashChat * mul;
+                    SettingData.UserCash += (float)(cashChat * mul);
                 }
                 ShowCashAffect(playerChatIndex, string.Empty, cashChat * mul);
 
