@@ -51,12 +51,24 @@ public class Host
         "Any:   scene Game|Home, pause, wait S, quit, help");
 
     /// <summary>
+    /// The button each command clicks, by its path under the canvas.
+    /// </summary>
+    static readonly Dictionary<string, string> Buttons = new Dictionary<string, string>
+    {
+        { "ready", "Game/Ready" }, { "play", "Game/Play" }, { "pass", "Game/Pass" }, { "clear", "Game/Clear" },
+        { "leave", "Game/Leave" }, { "settings", "Game/Settings" }, { "close", "Dialog/Box/Close" },
+        { "sound", "Setting/Sound" }, { "vibrate", "Setting/Vibrate" }, { "skin+", "Setting/SkinForward" },
+        { "skin-", "Setting/SkinBackward" }, { "back", "Setting/Back" },
+    };
+
+    /// <summary>
     /// Runs one typed command and the frames that follow it; returns its reply and the view.
     /// </summary>
     public string Do(string line)
     {
         string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (w.Length == 0) return View();
+        if (w[0] == "settings" && w.Length > 1) w = w.Skip(1).ToArray();
         string reply = null;
         switch (w[0])
         {
@@ -66,13 +78,14 @@ public class Host
                 Quit = true;
                 return "Bye.";
             case "wait":
-                RunFrames((int)Math.Round(float.Parse(w[1]) / Step));
+                if (w.Length > 1 && float.TryParse(w[1], out float seconds)) RunFrames((int)Math.Round(seconds / Step));
+                else reply = "wait needs the seconds.";
                 break;
             case "pause":
                 Engine.Pause();
                 break;
             case "scene":
-                Engine.Run(() => Commons.LoadScene(w[1]));
+                if (w.Length > 1) Engine.Run(() => Commons.LoadScene(w[1]));
                 break;
             case "tap":
                 foreach (string p in w.Skip(1))
@@ -87,35 +100,16 @@ public class Host
             case "rank":
                 reply = Rank(line.Trim(), w);
                 break;
-            case "settings":
-                reply = w.Length > 1 ? Click("Setting/" + SettingButton(w[1])) : Click("Game/Settings");
-                break;
             default:
-                string name = Array.IndexOf(new[] { "ready", "play", "pass", "clear", "leave" }, w[0]) is int i && i >= 0
-                    ? "Game/" + new[] { "Ready", "Play", "Pass", "Clear", "Leave" }[i]
-                    : w[0] == "close" ? "Dialog/Box/Close" : SettingButton(w[0]) != null ? "Setting/" + SettingButton(w[0]) : null;
-                reply = name == null ? "Unknown command '" + w[0] + "'; type help." : Click(name);
+                reply = Buttons.ContainsKey(w[0]) ? Click(Buttons[w[0]]) : "Unknown command '" + w[0] + "'; type help.";
                 break;
         }
         RunUntilIdle();
         return (reply == null ? string.Empty : reply + Environment.NewLine) + View();
     }
 
-    static string SettingButton(string word)
-    {
-        switch (word)
-        {
-            case "sound": return "Sound";
-            case "vibrate": return "Vibrate";
-            case "skin+": return "SkinForward";
-            case "skin-": return "SkinBackward";
-            case "back": return "Back";
-            default: return null;
-        }
-    }
-
     /// <summary>
-    /// Clicks a button by its path under the canvas; one that is not shown ignores the click.
+    /// Clicks a button; one that is not shown, or a closed dialog's, ignores the click.
     /// </summary>
     string Click(string path)
     {
@@ -123,7 +117,8 @@ public class Host
         foreach (string part in path.Split('/'))
             t = t == null ? null : t.Find(part);
         Button button = t == null ? null : t.GetComponent<Button>();
-        if (button == null || !button.IsActive() || (path.StartsWith("Dialog") && !DialogOpen(t.parent.parent.GetComponent<DialogBox>())))
+        DialogBox dialog = t == null ? null : t.parent.parent.GetComponent<DialogBox>();
+        if (button == null || !button.IsActive() || (dialog != null && !DialogOpen(dialog)))
             return "That button is not shown.";
         Engine.Run(button.onClick.Invoke);
         return null;
@@ -198,10 +193,15 @@ public class Host
         return null;
     }
 
+    /// <summary>
+    /// Runs frames until nothing is pending, then one more, so that Update shows a turn that
+    /// has just begun.
+    /// </summary>
     void RunUntilIdle()
     {
         for (int i = 0; i < FrameCap && Engine.Busy; i++)
             RunFrames(1);
+        RunFrames(1);
     }
 
     void RunFrames(int count)
@@ -253,10 +253,11 @@ public class Host
         for (int i = 0; i < gm.players.Length; i++)
         {
             Player p = gm.players[i];
-            string state = p.ThuHang > 0 ? "place " + p.ThuHang : p.BoLuot ? "passed" : gm.curPlayerIndex == i ? "<- turn" : string.Empty;
+            string state = p.ThuHang > 0 ? "place " + p.ThuHang : p.BoLuot ? "passed" : gm.curPlayerIndex == i && !gm._btnReady.activeSelf ? "<- turn" : string.Empty;
             string cards = i == 0 ? p.CardInHand.Count.ToString() : p.txtCardNumber.gameObject.activeSelf && p.txtCardNumber.text.Length > 0 ? p.txtCardNumber.text : "-";
-            s.Append(string.Format("Seat {0} {1}: cash {3}, stars {4}, cards {5}, timer {6:0.00} {7}", i, (p.txtName.text + (i == 0 ? " (you)" : string.Empty)).Trim(), null,
-                p.txtCash.text, p.txtStar.text, cards, p.progressTimer.fillAmount, state).TrimEnd());
+            string name = (p.txtName.text + (i == 0 ? " (you)" : string.Empty)).Trim();
+            s.Append(string.Format("Seat {0} {1}: cash {2}, stars {3}, cards {4}, timer {5:0.00} {6}", i, name,
+                p.txtCash.text.Length > 0 ? p.txtCash.text : "-", p.txtStar.text, cards, p.progressTimer.fillAmount, state).TrimEnd());
             if (p.txtAffect.text.Length > 0 || p.txtCashAffect.text.Length > 0) s.Append(" | " + (p.txtAffect.text + " " + p.txtCashAffect.text).Trim());
             if (i > 0 && p.CardInHand.Any(c => gm._cardList[c - 9].activeSelf)) s.Append(" | shows " + string.Join(" ", p.CardInHand.Select(Card)));
             s.AppendLine();

@@ -171,6 +171,7 @@ public static class Scenes
         gm._btnBoLuot = Click("Pass", goGame.transform, buttons.BoLuot_OnClick).gameObject;
         gm._btnTest = Node("Test", goGame.transform);
         Add<Text>("Text", gm._btnTest.transform);
+        gm._btnReady.SetActive(false);
         gm._btnDanhBai.SetActive(false);
         gm._btnBoChon.SetActive(false);
         gm._btnBoLuot.SetActive(false);

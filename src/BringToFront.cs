@@ -8,11 +8,12 @@ public class BringToFront : MonoBehaviour
 {
 
     /// <summary>
-    /// Moving to the last sibling draws this tab above the others.
+    /// This sits on the tab's chosen look, so moving the tab to the last sibling draws it above the
+    /// others.
     /// </summary>
     void OnEnable()
     {
-        transform.SetAsLastSibling();
+        transform.parent.SetAsLastSibling();
     }
 
 }

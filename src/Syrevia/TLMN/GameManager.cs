@@ -243,6 +243,7 @@ namespace Syrevia.TLMN
             demThoi2 = 0;
             demThoiTuQuy = 0;
             demThoiDoiThong = 0;
+            cashThoi = 0;
             for (int i = 0; i < players.Length; i++)
             {
                 players[i].ClearGameInfo();
@@ -454,14 +455,20 @@ namespace Syrevia.TLMN
         IEnumerator GameFinished(PlayerWinType playerWinType)
         {
             Commons.Vibrate();
+            // An instant win at the deal places only its winner; the others count as last.
+            foreach (Player p in players.Where(p => p.ThuHang == -1))
+            {
+                p.ThuHang = players.Length;
+            }
 
             _gameState = GameState.KET_THUC;
             if (!SettingData.CheckDemLa)
             {
                 if (SettingData.GameCash > 0f)
                 {
-                    // Example: GameCash 100, second place and cashThoi 0 give -1 * 100 = -100.
-                    float WinCash = finishCashRate[players[0].ThuHang - 1] * SettingData.GameCash - cashThoi;
+                    // Example: GameCash 100 and second place give -1 * 100 = -100. Only the last
+                    // place also pays cashThoi for the strong cards it kept.
+                    float WinCash = finishCashRate[players[0].ThuHang - 1] * SettingData.GameCash - (players[0].ThuHang == players.Length ? cashThoi : 0);
                     players[0].UserCash += WinCash;
                     SettingData.UserCash += WinCash;
                     players[0].ShowCashAffect(WinCash);
@@ -683,6 +690,7 @@ namespace Syrevia.TLMN
                 else
                 {
                     Debug.Log("thang dem la");
+                    _player.ThuHang = 1;
                     _player.CardDemLaWin = 0;
                     for (int i = 0; i < players.Length; i++)
                     {
@@ -769,9 +777,9 @@ namespace Syrevia.TLMN
                 if (curPlayerIndex == 0)
                 {
                     _btnDanhBai.SetActive(true);
-                    _btnBoLuot.SetActive(true);
                     if (_cardThrowList.Count > 0)
                     {
+                        _btnBoLuot.SetActive(true);
                         GuideCardToThrow();
                     }
                     Commons.Vibrate();
