@@ -188,7 +188,7 @@ namespace Syrevia.TLMN
         /// </summary>
         void Update()
         {
-            if (_gameState != GameState.DANG_CHOI || SettingData.IsPause || curPlayerIndex < 0)
+            if (_gameState != GameState.DANG_CHOI || SettingData.IsPause)
             {
                 return;
             }
