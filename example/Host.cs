@@ -74,6 +74,7 @@ public class Host
         {
             case "help": return Help;
             case "quit":
+                Engine.Pause();
                 Engine.Quit();
                 Quit = true;
                 return "Bye.";

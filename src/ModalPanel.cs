@@ -165,10 +165,10 @@ public class ModalPanel : MonoBehaviour {
       r.GetWorldCorners(corners);
       
       if(touchPoint.x < corners[0].x || touchPoint.x > corners[2].x || touchPoint.y < corners[0].y || touchPoint.y > corners[2].y) { 
-        StartCoroutine(Hide());
+        cModalPanel = StartCoroutine(Hide());
       }          
     }  else {
-      StartCoroutine(Hide());
+      cModalPanel = StartCoroutine(Hide());
       return;
     }   
     

@@ -80,6 +80,22 @@ public class DialogTests : Table
     }
 
     [Fact]
+    public void AShowRightAfterATapCloseStaysOpen()
+    {
+        Open();
+        modal.Show("Một", "Hỏi", true, "Có", null);
+        Frames(0.5f);
+        TapAt(5, 1);
+        modal.Show("Hai");
+        Frames(0.5f);
+        Assert.True(Panel.activeSelf);
+        TapAt(0, 0);
+        modal.Show("Ba");
+        Frames(0.5f);
+        Assert.True(Panel.activeSelf);
+    }
+
+    [Fact]
     public void ASecondMessageCancelsTheFirstOnesClose()
     {
         Open();

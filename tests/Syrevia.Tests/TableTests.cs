@@ -85,6 +85,24 @@ public class TableTests : Table
     }
 
     [Fact]
+    public void AChopThatEndsTheHandIsPaidInItAndNotInTheNext()
+    {
+        SettingData.UserCash = 10000f;
+        Resume(0, Hands(new[] { 37, 38, 39, 40 }, new[] { 25, 26 }), new[] { new[] { 1, 60 } }, "--stake", "100", "--solo");
+        Do("tap 1 2 3 4");
+        Assert.Contains("\"chặt 2 đỏ\"", Do("play"));
+        Assert.Equal(10000f + 600 + 200, SettingData.UserCash);
+        Assert.Equal(10000 + 600 + 200, Seat(0).UserCash);
+
+        Do("ready");
+        float dealt = SettingData.UserCash;
+        Do("tap 1");
+        Do("play");
+        if (screen.Contains("Buttons: play pass")) Do("pass");
+        Assert.Equal(dealt, SettingData.UserCash);
+    }
+
+    [Fact]
     public void AChopOnAChopDoublesTheWholeAmount()
     {
         SettingData.UserCash = 10000f;
@@ -209,6 +227,20 @@ public class TableTests : Table
         Assert.Equal(hands, gm.players.Select(p => p.CardInHand));
         Assert.Equal(table, screen.Split('\n').First(l => l.StartsWith("Table")));
         Assert.Equal(turn, gm.curPlayerIndex);
+    }
+
+    [Fact]
+    public void QuittingAfterAFinishedHandLeavesNoHandToContinue()
+    {
+        Resume(0, Hands(new[] { 56 }, LowBots), new int[0][]);
+        Do("tap 1");
+        Do("play");
+        Do("quit");
+        Restart();
+
+        Start("--continue");
+        Assert.True(gm._btnReady.activeSelf);
+        Assert.Empty(Seat(0).CardInHand);
     }
 
     [Fact]

@@ -462,6 +462,8 @@ namespace Syrevia.TLMN
             }
 
             _gameState = GameState.KET_THUC;
+            // The hand's end also ends its round, so a chop made by the last throw is paid here.
+            yield return StartCoroutine(ClearTurn());
             if (!SettingData.CheckDemLa)
             {
                 if (SettingData.GameCash > 0f)
