@@ -122,24 +122,24 @@ public class ModalPanel : MonoBehaviour {
 
 
     // Listeners are cleared first so that callbacks from an earlier Show do not stack up.
-    // ClosePanel is added last, so the caller's action runs before the dialog starts to close.
+    // ClosePanel is added first, so a caller's action that shows another dialog cancels this close.
     btn1.onClick.RemoveAllListeners();
+    btn1.onClick.AddListener(ClosePanel);
     if (btn1Event != null) {
       btn1.onClick.AddListener(btn1Event);
     }
-    btn1.onClick.AddListener(ClosePanel);
     
     btn2.onClick.RemoveAllListeners();
+    btn2.onClick.AddListener(ClosePanel);
     if (btn2Event != null) {
       btn2.onClick.AddListener(btn2Event);
     }
-    btn2.onClick.AddListener(ClosePanel);
     
     btn3.onClick.RemoveAllListeners();
+    btn3.onClick.AddListener(ClosePanel);
     if (btn3Event != null) {
       btn3.onClick.AddListener(btn3Event);
     }
-    btn3.onClick.AddListener(ClosePanel);  
         
     alertText.text = mess;
     // Moving to the last sibling draws the panel above its sibling UI.

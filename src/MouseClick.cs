@@ -8,7 +8,8 @@ public class MouseClick : MonoBehaviour
 {
     private GameObject leftClickedObject;
     private GameObject rightClickedObject;
-    private GetFrontmostRaycastHitResult frontmostRaycastHit;
+    // Until the first press picks a target, a held button or a release has nothing to send to.
+    private GetFrontmostRaycastHitResult frontmostRaycastHit = new GetFrontmostRaycastHitResult { nothingClicked = true };
     public struct GetFrontmostRaycastHitResult
     {
         public RaycastHit2D rayCastHit2D;
@@ -59,17 +60,17 @@ public class MouseClick : MonoBehaviour
 
         if (rayCastHit2Ds.Length != 0) {
             //Make two empty int arrays
-            int frontmostSortingLayerID = -1;
+            int frontmostSortingLayerID = int.MinValue;
             int[] frontmostSortingLayerIDs = new int[rayCastHit2Ds.Length];
             int[] frontmostOrderInLayers = new int[rayCastHit2Ds.Length];
-            int frontmostOrderInLayer = 0;
+            int frontmostOrderInLayer = int.MinValue;
             //At the index that corresponds to the index of the RayCastHit2D, add its sortingLayerID to the sortingLayerIDArray and its orderInLayer to the orderInLayerArray
             int frontmostIndex = 0;
             for (int i = 0; i < rayCastHit2Ds.Length; i++) {
                 // Every hit collider needs a SpriteRenderer on the same GameObject, because the
                 // sorting values are read from it.
                 spriteRenderer = rayCastHit2Ds[i].collider.gameObject.GetComponent<SpriteRenderer>();
-                frontmostSortingLayerIDs[i] = spriteRenderer.sortingLayerID;
+                frontmostSortingLayerIDs[i] = SortingLayer.GetLayerValueFromID(spriteRenderer.sortingLayerID);
                 if (showDebug) {
                     Debug.Log("spriteRenderer.sortingLayerName=" + spriteRenderer.sortingLayerName);
                 }
@@ -78,17 +79,18 @@ public class MouseClick : MonoBehaviour
                     Debug.Log("spriteRenderer.sortingOrder=" + spriteRenderer.sortingOrder);
                 }
             }
-            //Search the arrays for the highest values. Because the sortingLayer with the highest ID gets rendered on top no matter what, the arrays need separate for loops.
+            //Search the arrays for the highest values. Because the sortingLayer with the highest value gets rendered on top no matter what, the arrays need separate for loops.
             for (int i = 0; i < frontmostSortingLayerIDs.Length; i++) {
-                // The highest sorting layer ID is chosen as the front layer.
-                if (frontmostSortingLayerIDs[i] >= frontmostSortingLayerID || frontmostSortingLayerID == -1) {
+                // The layer with the highest value, its place in the render order, is chosen as the
+                // front layer. IDs are only names for the layers and say nothing of that order.
+                if (frontmostSortingLayerIDs[i] >= frontmostSortingLayerID || frontmostSortingLayerID == int.MinValue) {
                     frontmostSortingLayerID = frontmostSortingLayerIDs[i];
                 }
             }
             for (int i = 0; i < frontmostOrderInLayers.Length; i++) {
                 // Only hits on the chosen layer compete on order. Because the comparison uses >=,
-                // the last hit with the top order wins ties. The order starts at 0, so a negative
-                // order is not picked by this loop.
+                // the last hit with the top order wins ties. The order starts below any real
+                // order, so a hit on the chosen layer is picked even when its order is negative.
                 if (frontmostOrderInLayers[i] >= frontmostOrderInLayer && frontmostSortingLayerIDs[i] == frontmostSortingLayerID) {
                     frontmostOrderInLayer = frontmostOrderInLayers[i];
                     frontmostIndex = i;

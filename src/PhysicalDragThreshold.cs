@@ -31,9 +31,8 @@ public class PhysicalDragThreshold : MonoBehaviour
     {
         if (eventSystem != null)
         {
-            // This replaces the serialized centimetre value with one derived from dpi. At 96 dpi
-            // it is 0.25 cm, giving (int)(0.25*96/2.54) = 9 pixels.
-            dragThresholdCM = Screen.dpi * 0.25f / 96;
+            // The serialized centimetre value is turned into pixels at the screen's dpi. At 96 dpi
+            // 0.5 cm gives (int)(0.5*96/2.54) = 18 pixels.
             eventSystem.pixelDragThreshold = (int)(dragThresholdCM * Screen.dpi / inchToCm);
             // The threshold is capped at 229 pixels.
             if (eventSystem.pixelDragThreshold > 229) {

@@ -1,6 +1,7 @@
 // Stand-in for the services UnityEngine gives the scripts: player prefs, the player's log, mouse
-// input, the main camera, 2D hits, sprite renderers, audio, the platform and device, and scene
-// loading. A device's vibration and sound are recorded in Engine.Happened for the host to show.
+// input, the main camera, 2D hits, sprite renderers and sorting layers, audio, the platform and
+// device, and scene loading. A device's vibration and sound are recorded in Engine.Happened for
+// the host to show.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -155,6 +156,17 @@ namespace UnityEngine
         public int sortingLayerID;
         public string sortingLayerName = "Default";
         public int sortingOrder;
+    }
+
+    /// <summary>
+    /// The sorting layers from back to front; a layer's value is its place in that order. The
+    /// scenes here use only "Default", whose ID is 0.
+    /// </summary>
+    public struct SortingLayer
+    {
+        static readonly int[] ids = { 0 };
+
+        public static int GetLayerValueFromID(int id) { return Array.IndexOf(ids, id); }
     }
 
     public class AudioSource : Behaviour

@@ -80,7 +80,7 @@ public class DialogTests : Table
     }
 
     [Fact]
-    public void AShowRightAfterATapCloseStaysOpen()
+    public void AShowRightAfterATapCloseOrFromAButtonStaysOpen()
     {
         Open();
         modal.Show("Một", "Hỏi", true, "Có", null);
@@ -93,6 +93,13 @@ public class DialogTests : Table
         modal.Show("Ba");
         Frames(0.5f);
         Assert.True(Panel.activeSelf);
+
+        modal.Show("Bốn", "Hỏi", true, "Có", () => modal.Show("Năm"));
+        Frames(0.5f);
+        Engine.Run(modal.btn1.onClick.Invoke);
+        Frames(0.5f);
+        Assert.True(Panel.activeSelf);
+        Assert.Equal("Năm", modal.alertText.text);
     }
 
     [Fact]

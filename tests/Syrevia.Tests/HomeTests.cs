@@ -35,7 +35,7 @@ public class HomeTests : Table
 
         Assert.Contains("User: Lan, cash 5,000, stars 1, avatar Sprites/Avatar/avatar0", screen);
         Assert.Contains("\"CardInHand\":[\"9\",\"20\"]", SettingData.SaveGame);
-        Assert.Contains("Drag threshold: 9 px", screen);
+        Assert.Contains("Drag threshold: 18 px", screen);
     }
 
     [Fact]

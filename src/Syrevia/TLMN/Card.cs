@@ -212,7 +212,8 @@ namespace Syrevia.TLMN{
 
         /// <summary>
         /// Moves this card to the slot of the first card its rectangle overlaps and shifts the
-        /// cards between by one; every selection is cleared along the way.
+        /// cards between by one; every selection is cleared along the way, and so the
+        /// clear-selection button is hidden.
         /// </summary>
         private void SwapCard()
         {
@@ -289,6 +290,7 @@ namespace Syrevia.TLMN{
                     gm.players[0].CardInHand[idxOverlap] = cSelected;
                 }
             }
+            gm._btnBoChon.SetActive(false);
             gm.MoveUserCardToPos(0);
         }
 
