@@ -7,7 +7,7 @@ using UnityEngine;
 public class MouseClick : MonoBehaviour
 {
     private GameObject leftClickedObject;
-    private GameObject rightClickedObject;
+    private GameObject heldObject;
     // Until the first press picks a target, a held button or a release has nothing to send to.
     private GetFrontmostRaycastHitResult frontmostRaycastHit = new GetFrontmostRaycastHitResult { nothingClicked = true };
     public struct GetFrontmostRaycastHitResult
@@ -26,19 +26,19 @@ public class MouseClick : MonoBehaviour
             frontmostRaycastHit = GetFrontmostRaycastHit();
             if (!frontmostRaycastHit.nothingClicked) {
                 leftClickedObject = frontmostRaycastHit.rayCastHit2D.collider.gameObject;
-                leftClickedObject.SendMessage("MouseDown", (object)frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
+                leftClickedObject.SendMessage("MouseDown", frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
             }
         } else if (Input.GetMouseButton(0)) {
             // No new raycast happens while dragging, so the object under the pointer at press
             // keeps getting the drag events even if the pointer leaves it.
             if (!frontmostRaycastHit.nothingClicked) {
-                rightClickedObject = frontmostRaycastHit.rayCastHit2D.collider.gameObject;
-                rightClickedObject.SendMessage("MouseDrag", (object)frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
+                heldObject = frontmostRaycastHit.rayCastHit2D.collider.gameObject;
+                heldObject.SendMessage("MouseDrag", frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
             }
         } else if (Input.GetMouseButtonUp(0)) {
             if (!frontmostRaycastHit.nothingClicked) {
-                rightClickedObject = frontmostRaycastHit.rayCastHit2D.collider.gameObject;
-                rightClickedObject.SendMessage("MouseUp", (object)frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
+                heldObject = frontmostRaycastHit.rayCastHit2D.collider.gameObject;
+                heldObject.SendMessage("MouseUp", frontmostRaycastHit, SendMessageOptions.DontRequireReceiver);
             }
         }
 
@@ -60,17 +60,17 @@ public class MouseClick : MonoBehaviour
 
         if (rayCastHit2Ds.Length != 0) {
             //Make two empty int arrays
-            int frontmostSortingLayerID = int.MinValue;
-            int[] frontmostSortingLayerIDs = new int[rayCastHit2Ds.Length];
+            int frontmostSortingLayerValue = int.MinValue;
+            int[] frontmostSortingLayerValues = new int[rayCastHit2Ds.Length];
             int[] frontmostOrderInLayers = new int[rayCastHit2Ds.Length];
             int frontmostOrderInLayer = int.MinValue;
-            //At the index that corresponds to the index of the RayCastHit2D, add its sortingLayerID to the sortingLayerIDArray and its orderInLayer to the orderInLayerArray
+            //At the index that corresponds to the index of the RayCastHit2D, add its sorting layer value to frontmostSortingLayerValues and its order in layer to frontmostOrderInLayers
             int frontmostIndex = 0;
             for (int i = 0; i < rayCastHit2Ds.Length; i++) {
                 // Every hit collider needs a SpriteRenderer on the same GameObject, because the
                 // sorting values are read from it.
                 spriteRenderer = rayCastHit2Ds[i].collider.gameObject.GetComponent<SpriteRenderer>();
-                frontmostSortingLayerIDs[i] = SortingLayer.GetLayerValueFromID(spriteRenderer.sortingLayerID);
+                frontmostSortingLayerValues[i] = SortingLayer.GetLayerValueFromID(spriteRenderer.sortingLayerID);
                 if (showDebug) {
                     Debug.Log("spriteRenderer.sortingLayerName=" + spriteRenderer.sortingLayerName);
                 }
@@ -80,18 +80,18 @@ public class MouseClick : MonoBehaviour
                 }
             }
             //Search the arrays for the highest values. Because the sortingLayer with the highest value gets rendered on top no matter what, the arrays need separate for loops.
-            for (int i = 0; i < frontmostSortingLayerIDs.Length; i++) {
+            for (int i = 0; i < frontmostSortingLayerValues.Length; i++) {
                 // The layer with the highest value, its place in the render order, is chosen as the
                 // front layer. IDs are only names for the layers and say nothing of that order.
-                if (frontmostSortingLayerIDs[i] >= frontmostSortingLayerID || frontmostSortingLayerID == int.MinValue) {
-                    frontmostSortingLayerID = frontmostSortingLayerIDs[i];
+                if (frontmostSortingLayerValues[i] >= frontmostSortingLayerValue || frontmostSortingLayerValue == int.MinValue) {
+                    frontmostSortingLayerValue = frontmostSortingLayerValues[i];
                 }
             }
             for (int i = 0; i < frontmostOrderInLayers.Length; i++) {
                 // Only hits on the chosen layer compete on order. Because the comparison uses >=,
                 // the last hit with the top order wins ties. The order starts below any real
                 // order, so a hit on the chosen layer is picked even when its order is negative.
-                if (frontmostOrderInLayers[i] >= frontmostOrderInLayer && frontmostSortingLayerIDs[i] == frontmostSortingLayerID) {
+                if (frontmostOrderInLayers[i] >= frontmostOrderInLayer && frontmostSortingLayerValues[i] == frontmostSortingLayerValue) {
                     frontmostOrderInLayer = frontmostOrderInLayers[i];
                     frontmostIndex = i;
                 }
@@ -100,7 +100,7 @@ public class MouseClick : MonoBehaviour
                 Debug.Log("How many sprites have been clicked on: " + rayCastHit2Ds.Length);
             }
             if (showDebug) {
-                Debug.Log("Frontmost sorting layer ID: " + frontmostSortingLayerID);
+                Debug.Log("Frontmost sorting layer value: " + frontmostSortingLayerValue);
             }
             if (showDebug) {
                 Debug.Log("Frontmost order in layer: " + frontmostOrderInLayer);
