@@ -117,20 +117,19 @@ namespace Syrevia.TLMN{
                     break;
             }
             #endregion
-            // Every sprite is looked up by name in one sheet; the format argument sSo is not used
-            // by the path string.
-            So.sprite = Resources.LoadAll<Sprite>(string.Format("Sprites/Cards/quanbai", sSo)).FirstOrDefault(p => p.name.Equals(sSo));
-            HoaNho.sprite = Resources.LoadAll<Sprite>(string.Format("Sprites/Cards/quanbai", sSo)).FirstOrDefault(p => p.name.Equals(sChat + "be"));
+            // Every sprite is looked up by name in one sheet.
+            So.sprite = Resources.LoadAll<Sprite>("Sprites/Cards/quanbai").FirstOrDefault(p => p.name.Equals(sSo));
+            HoaNho.sprite = Resources.LoadAll<Sprite>("Sprites/Cards/quanbai").FirstOrDefault(p => p.name.Equals(sChat + "be"));
             // Ranks below 11 show a large suit pip; J, Q and K hide it and show face art instead.
             if (so < 11)
             {
-                HoaTo.sprite = Resources.LoadAll<Sprite>(string.Format("Sprites/Cards/quanbai", sSo)).FirstOrDefault(p => p.name.Equals(sChat + "to"));
+                HoaTo.sprite = Resources.LoadAll<Sprite>("Sprites/Cards/quanbai").FirstOrDefault(p => p.name.Equals(sChat + "to"));
                 this.Anh.gameObject.SetActive(false);
             }
             else
             {
                 this.HoaTo.gameObject.SetActive(false);
-                this.Anh.sprite = Resources.LoadAll<Sprite>(string.Format("Sprites/Cards/quanbai", sSo)).FirstOrDefault(p => p.name.Equals("quan" + sSo));
+                this.Anh.sprite = Resources.LoadAll<Sprite>("Sprites/Cards/quanbai").FirstOrDefault(p => p.name.Equals("quan" + sSo));
             }
         }
 
