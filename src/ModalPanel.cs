@@ -87,11 +87,11 @@ public class ModalPanel : MonoBehaviour {
     btn3.gameObject.SetActive(b3);     
 
     // Only the alpha of the panel's tint is replaced by Opacity; RGB stays as set on the Image.
-    Color tmpColor2 =  modalPanelObject.GetComponent<Image>().color;
+    Color color =  modalPanelObject.GetComponent<Image>().color;
       
-    tmpColor2.a = Opacity;
+    color.a = Opacity;
     
-    modalPanelObject.GetComponent<Image> ().color = tmpColor2;
+    modalPanelObject.GetComponent<Image> ().color = color;
                    
     background.GetComponent<Image>().sprite = Resources.Load<Sprite>("Sprites/Alert/cg_alertbox");          
 

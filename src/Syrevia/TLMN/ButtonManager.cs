@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
-using Con = UnityEngine.Object;
 
 namespace Syrevia.TLMN{
     public class ButtonManager : MonoBehaviour

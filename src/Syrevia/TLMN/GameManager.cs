@@ -2022,8 +2022,7 @@ namespace Syrevia.TLMN
         /// </summary>
         private void PlayerAutoDanhBai()
         {
-            List<int> cardList;
-            cardList = new List<int> { players[0].CardInHand[0] };
+            List<int> cardList = new List<int> { players[0].CardInHand[0] };
             StartCoroutine(_ThrowCard(cardList));
         }
 
@@ -2790,9 +2789,8 @@ namespace Syrevia.TLMN
 
             if (playerChatIndex == 0)
             {
-                int Exp = expChat;
-                SettingData.UserExp += Exp;
-                StartCoroutine(PlayerEarnExp(Exp));
+                SettingData.UserExp += expChat;
+                StartCoroutine(PlayerEarnExp(expChat));
             }
             return message;
         }
@@ -2939,8 +2937,8 @@ namespace Syrevia.TLMN
 
                 pl.Add("BoLuot", players[i].BoLuot.ToString());
                 pl.Add("ThuHang", players[i].ThuHang.ToString());
-                pl.Add("DisplayName", players[i].DisplayName.ToString());
-                pl.Add("UserAvatar", players[i].UserAvatar.ToString());
+                pl.Add("DisplayName", players[i].DisplayName);
+                pl.Add("UserAvatar", players[i].UserAvatar);
                 pl.Add("UserStar", players[i].UserStar.ToString());
 
                 JSONArray arrCardInHand = new JSONArray();
